@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class WallController : MonoBehaviour
+{
+
+    private Camera gameCamera;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        gameCamera = Camera.main;
+    }
+
+    void FixedUpdate()
+    {
+        Vector3 kadabra = transform.position;
+        kadabra.x = gameCamera.transform.position.x;
+        transform.position = kadabra;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
