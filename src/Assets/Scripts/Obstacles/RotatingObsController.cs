@@ -54,6 +54,6 @@ public class RotatingObsController : MonoBehaviour
 
         Vector3 newPos = ((box.transform.position - point).normalized * radius) + point;
 
-        box.transform.localPosition = Vector3.MoveTowards(box.transform.localPosition, newPos, 0.5f * Time.deltaTime);
+        box.transform.position = Vector3.MoveTowards(box.transform.position, newPos, 0.5f * Time.deltaTime);
     }
 }
