@@ -71,6 +71,8 @@ public static class Scenes
         marcoController.movementSpeedThreshold = 3f;
         marcoController.rotationDistanceThreshold = 1f;
         marcoController.rotationSpeed = 90f;
+        marcoController.maxRotationThreshold = 10f;
+        marcoController.restingAngle = 20f;
 
         GameObject camera = Make("Main Camera", "MainCamera", 0f, 7.5f, 1f, 1f);
         camera.transform.position = new Vector3(0f, 7.5f, -10f);

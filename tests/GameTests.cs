@@ -54,8 +54,10 @@ public class GameTests
         MarcoController controller = marco.GetComponent<MarcoController>();
         Vector3 start = marco.transform.position;
         Vector3 near = camera.WorldToScreenPoint(start + new Vector3(0.4f, 0f, 0f));
+        float turn = controller.rotationSpeed * Time.deltaTime;
         Frames(1, near.x, near.y);
         Assert.Equal(start.x, marco.transform.position.x);
+        Assert.Equal(2 * turn, marco.transform.eulerAngles.z, 3);
 
         Vector3 target = camera.ScreenToWorldPoint(new Vector3(800f, 600f, 10f));
         float step = (camera.GetComponent<CameraController>().scrollingSpeed + controller.movementSpeedThreshold) * Time.deltaTime;
@@ -63,13 +65,16 @@ public class GameTests
         Vector3 moved = marco.transform.position;
         Assert.Equal(step, Vector3.Distance(start, moved), 4);
         Assert.Equal(Vector3.Distance(start, target), step + Vector3.Distance(moved, target), 4);
-        float turned = 360f - controller.rotationSpeed * Time.deltaTime;
-        Assert.Equal(turned, marco.transform.eulerAngles.z, 3);
 
         marco.transform.position = moved + Vector3.forward;
         Frames(1, 0f, 300f);
         Assert.Equal(0f, marco.transform.position.z);
-        Assert.Equal(turned, marco.transform.eulerAngles.z, 3);
+
+        // penché jusqu'à l'angle maximum tant qu'il avance, puis revenu à l'angle de repos
+        Frames(40, 800f, 600f);
+        Assert.InRange(marco.transform.eulerAngles.z, controller.maxRotationThreshold - turn, controller.maxRotationThreshold + 2 * turn);
+        Frames(40);
+        Assert.InRange(marco.transform.eulerAngles.z, controller.restingAngle, controller.restingAngle + 2 * turn);
     }
 
     [Fact]
@@ -200,6 +205,7 @@ public class GameTests
     {
         ObstacleGeneration generation = Find<ObstacleGeneration>();
         generation.prefabs = new[] { generation.prefabs[2] };
+        generation.prefabs[0].GetComponent<RotatingObsController>().numberOfCubes = 7;
         Frames(1);
         RotatingObsController wheel = Find<RotatingObsController>();
         Transform[] cubes = wheel.GetComponentsInChildren<Collider>(true).Select(c => c.transform).ToArray();
@@ -209,7 +215,7 @@ public class GameTests
         Assert.Equal(wheel.numberOfCubes, cubes.Length);
         for (int i = 0; i < cubes.Length; i++)
         {
-            double angle = (i * 360 / cubes.Length + wheel.speed * Time.deltaTime * 50) * Math.PI / 180;
+            double angle = (i * 360.0 / cubes.Length + wheel.speed * Time.deltaTime * 50) * Math.PI / 180;
             Vector3 expected = centre + new Vector3((float)Math.Cos(angle), (float)Math.Sin(angle), 0f) * wheel.radius;
             Assert.Equal(0f, Vector3.Distance(expected, cubes[i].position), 2);
             Assert.Equal(2f, cubes[i].localScale.x);

@@ -69,18 +69,18 @@ public class MarcoController : MonoBehaviour
     {
         if (apply)
         {
-            if (transform.eulerAngles.x >= maxRotationThreshold)
+            if (transform.eulerAngles.z >= maxRotationThreshold)
             {
                 transform.Rotate(new Vector3(0, 0, -rotationSpeed) * Time.deltaTime);
             }
-            else if (transform.eulerAngles.x < restingAngle)
+            else if (transform.eulerAngles.z < restingAngle)
             {
                 transform.Rotate(new Vector3(0, 0, toResting) * Time.deltaTime);
             }
         }
         else
         {
-            if (transform.eulerAngles.x < restingAngle)
+            if (transform.eulerAngles.z < restingAngle)
             {
                 transform.Rotate(new Vector3(0, 0, toResting) * Time.deltaTime);
             }

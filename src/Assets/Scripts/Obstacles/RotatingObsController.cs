@@ -27,7 +27,7 @@ public class RotatingObsController : MonoBehaviour
             GameObject box = (GameObject)Instantiate(prefab, this.transform);
 
             Vector3 relativePos = new Vector3(radius, 0f, 0f); // le point relatif du cube sur le point xCenter yCenter
-            relativePos = Quaternion.Euler(0f, 0f, i * (360 / numberOfCubes)) * relativePos; // permet de créer ajouter une rotation angulaire sur le point relatif
+            relativePos = Quaternion.Euler(0f, 0f, i * (360f / numberOfCubes)) * relativePos; // permet de créer ajouter une rotation angulaire sur le point relatif
             box.transform.localPosition = relativePos;
             Vector3 scale = new Vector3(2f, 2f, 2f);
             box.transform.localScale = scale;
