@@ -13,9 +13,9 @@ public class ScoreController : MonoBehaviour
     }
 
     void OnGUI() {
-        GUIStyle styleu = new GUIStyle(GUI.skin.label);
-        styleu.normal.textColor = Color.black;
-        styleu.fontSize = 25;
-        GUI.Label(new Rect(0, 0, 150, 50), display + score, styleu);
+        GUIStyle style = new GUIStyle(GUI.skin.label);
+        style.normal.textColor = Color.black;
+        style.fontSize = 25;
+        GUI.Label(new Rect(0, 0, 150, 50), display + score, style);
     }
 }

@@ -13,9 +13,9 @@ public class WallController : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector3 kadabra = transform.position;
-        kadabra.x = gameCamera.transform.position.x;
-        transform.position = kadabra;
+        Vector3 newPos = transform.position;
+        newPos.x = gameCamera.transform.position.x;
+        transform.position = newPos;
     }
 
     // Update is called once per frame
