@@ -24,7 +24,7 @@ public class RotatingObsController : MonoBehaviour
     {
         for (int i = 0; i < numberOfCubes; i++)
         {
-            GameObject box = (GameObject)Instantiate(prefab, this.transform);
+            GameObject box = Instantiate(prefab, this.transform);
 
             Vector3 relativePos = new Vector3(radius, 0f, 0f); // le point relatif du cube sur le point xCenter yCenter
             relativePos = Quaternion.Euler(0f, 0f, i * (360f / numberOfCubes)) * relativePos; // permet de créer ajouter une rotation angulaire sur le point relatif

@@ -33,7 +33,7 @@ public class UpDownsController : MonoBehaviour
     {
         for (int i = 0; i < numberOfCubes; i++)
         {
-            GameObject box = (GameObject)Instantiate(prefab, this.transform);
+            GameObject box = Instantiate(prefab, this.transform);
             box.transform.localPosition = new Vector3(i * separator, 0f, 0f);
         }
     }
