@@ -48,9 +48,8 @@ public class ObstacleGeneration : MonoBehaviour
         {
             if (gameCamera.WorldToScreenPoint(obs.transform.position).x < despawnDistance)
             {
-                GameObject tmp = obs;
                 obstacles.Remove(obs);
-                Destroy(tmp);
+                Destroy(obs);
             }
         }
     }
